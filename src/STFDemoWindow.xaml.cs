@@ -151,6 +151,7 @@ namespace STFDemo
 
             // clear segmentation
             _labels = null;
+            queryImage.TopSource = null;
             // A null value makes the trees button recompute the per-tree images for the new
             // picture instead of showing stale ones.
             _treeSegmentations = null;

@@ -1,0 +1,11 @@
+using System.Collections.ObjectModel;
+
+namespace STFDemo
+{
+    /// <summary>
+    /// The tags shown by a <see cref="TagCloud"/>, which watches it for added tags.
+    /// </summary>
+    public class TagCollection : ObservableCollection<Tag>
+    {
+    }
+}
