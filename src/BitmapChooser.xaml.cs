@@ -31,6 +31,10 @@ namespace STFDemo
 
         private static void imagesChanged(DependencyObject source, DependencyPropertyChangedEventArgs args)
         {
+            // The replaced collection is let go, so items added to it later no longer reach here.
+            var oldImages = args.OldValue as ObservableCollection<string>;
+            if (oldImages != null)
+                oldImages.CollectionChanged -= new NotifyCollectionChangedEventHandler((source as BitmapChooser).Images_CollectionChanged);
             (source as BitmapChooser).UpdateImages();
             (source as BitmapChooser).RaisePropertyChanged("Images");            
         }
@@ -65,9 +69,10 @@ namespace STFDemo
         {
             // Runs each time Images is replaced, so items added later to the current collection
             // also get thumbnails.
-            Images.CollectionChanged += new NotifyCollectionChangedEventHandler(Images_CollectionChanged);
+            if (Images != null)
+                Images.CollectionChanged += new NotifyCollectionChangedEventHandler(Images_CollectionChanged);
             LayoutRoot.Children.Clear();
-            if (Images.Count > 0)
+            if (Images != null && Images.Count > 0)
             {
                 addImages(Images);
                 // The Uri string constructor accepts only absolute locations; a relative path

@@ -77,10 +77,12 @@ namespace STFDemo
             
             // init background workers
             _segmentBW = new BackgroundWorker();
+            _segmentBW.WorkerSupportsCancellation = true;
             _segmentBW.DoWork += segmentBW_DoWork;
             _segmentBW.RunWorkerCompleted += _segmentBW_RunWorkerCompleted;
 
             _showTreesBW = new BackgroundWorker();
+            _showTreesBW.WorkerSupportsCancellation = true;
             _showTreesBW.DoWork += _showTreesBW_DoWork;
             _showTreesBW.RunWorkerCompleted += _showTreesBW_RunWorkerCompleted;
 
@@ -111,7 +113,9 @@ namespace STFDemo
                 clearOldImage();
 
                 // open image...
-                var decoder = BitmapDecoder.Create(_ofd.OpenFile(), BitmapCreateOptions.None, BitmapCacheOption.Default);
+                BitmapDecoder decoder;
+                using (var file = _ofd.OpenFile())
+                    decoder = BitmapDecoder.Create(file, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
                 var frame = decoder.Frames[0];
 
                 // convert to colorimage (kicks WPF's ass...)
@@ -155,6 +159,9 @@ namespace STFDemo
             // A null value makes the trees button recompute the per-tree images for the new
             // picture instead of showing stale ones.
             _treeSegmentations = null;
+            // Work still running on the old picture is cancelled, so its results are dropped.
+            _segmentBW.CancelAsync();
+            _showTreesBW.CancelAsync();
 
             // shrink all tags
             Storyboard clearBoard = new Storyboard();
@@ -223,9 +230,12 @@ namespace STFDemo
                     }
 
                     // Label 0 has no tag, because tags start at dictionary index 1 and tag i sits
-                    // at list position i - 1, so a pixel labelled 0 would index -1 here.
-                    tag = _tags[label - 1];
-                    tag.Highlighted = true;
+                    // at list position i - 1, so a pixel labelled 0 highlights nothing.
+                    if (label > 0)
+                    {
+                        tag = _tags[label - 1];
+                        tag.Highlighted = true;
+                    }
                 }
             }
         }
@@ -282,6 +292,14 @@ namespace STFDemo
 
         private void _showTreesBW_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // trees of a picture that was replaced meanwhile are not shown
+            if (e.Cancelled)
+            {
+                (Resources["DoneWorking"] as Storyboard).Begin(this);
+                return;
+            }
+            _treeSegmentations = e.Result as RGBImage[];
+
             // show the image
             for (int i = 0; i < _treeSegmentations.Length; i++)
                 (treeWrap.Children[i] as System.Windows.Controls.Image).Source = _treeSegmentations[i].ToBitmap();
@@ -298,18 +316,29 @@ namespace STFDemo
             // One segmentation per tree in the forest; the completion handler writes them into
             // treeWrap's children in order, so the forest must hold no more trees than treeWrap
             // has images.
-            _treeSegmentations = new RGBImage[_forest0.TreeCount];
+            // They are handed to the completion handler, which alone sets _treeSegmentations.
+            var treeSegmentations = new RGBImage[_forest0.TreeCount];
 
-            for (int i = 0; i < _treeSegmentations.Length; i++)
+            for (int i = 0; i < treeSegmentations.Length; i++)
             {
                 // Runs on a worker thread, and only reads _input, which was set before
                 // segmentation started.
-                _treeSegmentations[i] = _forest0[i].Classify(_input).ToRGBImage(_dict);
+                treeSegmentations[i] = _forest0[i].Classify(_input).ToRGBImage(_dict);
             }
+            e.Result = treeSegmentations;
+            e.Cancel = _showTreesBW.CancellationPending;
         }
 
         private void _segmentBW_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // the labelling of a picture that was replaced meanwhile is not shown
+            if (e.Cancelled)
+            {
+                (Resources["DoneWorking"] as Storyboard).Begin(this);
+                return;
+            }
+            _labels = e.Result as int[];
+
             queryImage.TopSource = _labelsFront.ToBitmap();
 
             // update tag sizes to reflect new labelling...
@@ -354,17 +383,22 @@ namespace STFDemo
             _labelsFront = li.ToRGBImage(_dict);
 
             // Labels are flattened into an array so the mouse handler can read them with one
-            // row-major index.
-            _labels = new int[li.Rows * li.Columns];
+            // row-major index; the completion handler sets _labels once the array is full.
+            var labels = new int[li.Rows * li.Columns];
             for (int r = 0, i = 0; r < li.Rows; r++)
                 for (int c = 0; c < li.Columns; c++, i++)
                 {
-                    _labels[i] = li[r, c];
+                    labels[i] = li[r, c];
                 }
+            e.Result = labels;
+            e.Cancel = _segmentBW.CancellationPending;
         }
 
         private void segmentB_Click(object sender, RoutedEventArgs e)
         {
+            // a segmentation still running is left to finish
+            if (_segmentBW.IsBusy) return;
+
             // start progress bar...
             (Resources["Working"] as Storyboard).Begin(this); 
 
@@ -383,8 +417,8 @@ namespace STFDemo
         private void showTreesB_Checked(object sender, RoutedEventArgs e)
         {
             // Per-tree images are computed once per segmented image and reused until clearOldImage
-            // resets them.
-            if (_treeSegmentations == null)
+            // resets them; while they are computed, the grid only opens again.
+            if (_treeSegmentations == null && !_showTreesBW.IsBusy)
             {
                 // start progress bar...
                 (Resources["Working"] as Storyboard).Begin(this); 

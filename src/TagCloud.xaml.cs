@@ -34,6 +34,14 @@ namespace STFDemo
             // The property is registered on TagCloud, so the source here is the cloud that owns
             // it.
             var tc = source as TagCloud;
+            // The replaced collection and its tags are let go, so they no longer reach this cloud.
+            var oldTags = args.OldValue as TagCollection;
+            if (oldTags != null)
+            {
+                oldTags.CollectionChanged -= tc.Tags_CollectionChanged;
+                foreach (Tag t in oldTags)
+                    t.PropertyChanged -= tc.tag_PropertyChanged;
+            }
             tc.UpdateTags();
         }
 
@@ -66,7 +74,9 @@ namespace STFDemo
                 // TextBlock.
                 t.PropertyChanged += tag_PropertyChanged;
 
-                LayoutRoot.Children.Add(textBlock);
+                // Each TextBlock goes to its tag's place in Tags, so tags inserted before others
+                // keep the panel in the collection's order.
+                LayoutRoot.Children.Insert(Tags.IndexOf(t), textBlock);
             }
         }
 
@@ -109,16 +119,18 @@ namespace STFDemo
         {
             // Listening to the collection lets later additions be appended without rebuilding the
             // panel.
-            Tags.CollectionChanged += Tags_CollectionChanged;
+            if (Tags != null)
+                Tags.CollectionChanged += Tags_CollectionChanged;
             
             // The panel is cleared first, so assigning a new collection replaces the old entries
-            // instead of adding to them.
+            // instead of adding to them; a null collection leaves it empty.
             LayoutRoot.Children.Clear();
-            addTags(Tags);
+            if (Tags != null)
+                addTags(Tags);
         }
 
         /// <summary>
-        /// Callback for when the <see cref="Tags"/> have changed. Only adds new <see cref="Tag"/>s.
+        /// Callback for when the <see cref="Tags"/> have changed. Adds new and removes old <see cref="Tag"/>s.
         /// </summary>
         /// <param name="sender">The sending TagCollection</param>
         /// <param name="e">Collection information</param>
@@ -126,10 +138,17 @@ namespace STFDemo
         {
             switch (e.Action)
             {
-                // Only additions are handled, and new items go to the end of the panel; any other
-                // action leaves the panel as it is.
+                // Additions and removals are handled, so the panel keeps the collection's order; any
+                // other action leaves the panel as it is.
                 case NotifyCollectionChangedAction.Add:
                     addTags(e.NewItems);
+                    break;
+                case NotifyCollectionChangedAction.Remove:
+                    foreach (Tag t in e.OldItems)
+                    {
+                        t.PropertyChanged -= tag_PropertyChanged;
+                        LayoutRoot.Children.RemoveAt(e.OldStartingIndex);
+                    }
                     break;
             }
         }

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 namespace STFDemo
 {
     /// <summary>
-    /// The tags shown by a <see cref="TagCloud"/>, which watches it for added tags.
+    /// The tags shown by a <see cref="TagCloud"/>, which watches it for added and removed tags.
     /// </summary>
     public class TagCollection : ObservableCollection<Tag>
     {
