@@ -117,8 +117,8 @@ namespace STFDemo
         /// </summary>
         protected virtual void UpdateTags()
         {
-            // Listening to the collection lets later additions be appended without rebuilding the
-            // panel.
+            // Listening to the collection lets later additions and removals reach the panel without
+            // rebuilding it.
             if (Tags != null)
                 Tags.CollectionChanged += Tags_CollectionChanged;
             
