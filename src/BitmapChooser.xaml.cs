@@ -20,13 +20,13 @@ namespace STFDemo
         static BitmapChooser()
         {           
             // imagesChanged fires when the collection is replaced, not when items are added to it.
-            FrameworkPropertyMetadata metadata = new FrameworkPropertyMetadata(imagesChanged);
-            metadata.AffectsRender = true;
+            FrameworkPropertyMetadata imagesMetadata = new FrameworkPropertyMetadata(imagesChanged);
+            imagesMetadata.AffectsRender = true;
             ImagesProperty = DependencyProperty.Register("Images", typeof(ObservableCollection<string>), typeof(BitmapChooser),
-                metadata);
+                imagesMetadata);
             SelectBrushProperty = DependencyProperty.Register("SelectBrush", typeof(Brush), typeof(BitmapChooser));
-            FrameworkPropertyMetadata metadata2 = new FrameworkPropertyMetadata(selectedUriChanged);
-            SelectedUriProperty = DependencyProperty.Register("SelectedUri", typeof(Uri), typeof(BitmapChooser), metadata2);
+            FrameworkPropertyMetadata selectedUriMetadata = new FrameworkPropertyMetadata(selectedUriChanged);
+            SelectedUriProperty = DependencyProperty.Register("SelectedUri", typeof(Uri), typeof(BitmapChooser), selectedUriMetadata);
         }
 
         private static void imagesChanged(DependencyObject source, DependencyPropertyChangedEventArgs args)

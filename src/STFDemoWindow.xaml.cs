@@ -193,7 +193,7 @@ namespace STFDemo
         {
             double scaleX, scaleY;
             int r, c, label;
-            int tagIndex;
+            int pixelIndex;
             Tag tag;
 
             var p = Mouse.GetPosition(queryImage);
@@ -209,12 +209,12 @@ namespace STFDemo
                 c = (int)(p.X * scaleX);
 
                 // get label
-                tagIndex = (r * _labelsFront.Columns) + c;
+                pixelIndex = (r * _labelsFront.Columns) + c;
                 
                 // do not process events outside of ranges (not sure why this happens...)
-                if (tagIndex < 0 || tagIndex >= _labels.Length) return;
+                if (pixelIndex < 0 || pixelIndex >= _labels.Length) return;
 
-                label = _labels[tagIndex];
+                label = _labels[pixelIndex];
 
                 // A tag is only re-highlighted when the label under the mouse changes, so moving
                 // within one region triggers no highlight work.
