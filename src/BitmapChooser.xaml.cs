@@ -84,10 +84,8 @@ namespace STFDemo
 
         private void addImages(System.Collections.ICollection images)
         {
-            string imgFile;
-            foreach (Object img in images)
+            foreach (string imgFile in images)
             {
-                imgFile = (string)img;
                 ImageButton imageB = new ImageButton();
                 imageB.Width = 100;
                 // Binding to this chooser lets a later SelectBrush change restyle every thumbnail
@@ -113,7 +111,7 @@ namespace STFDemo
             SelectedUri = (sender as ImageButton).ImageUri;
         }
 
-        private void Images_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        private void Images_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             // Only added items are handled; removals, moves and resets leave the existing
             // thumbnails unchanged.

@@ -168,8 +168,7 @@ namespace STFDemo
             Duration duration = new Duration(new TimeSpan(0, 0, 0, 0, 500));
             for (int i = 1; i < _dict.Count; i++)
             {
-                double value = MIN_SIZE;
-                DoubleAnimation clearAnim = new DoubleAnimation(value, duration);
+                DoubleAnimation clearAnim = new DoubleAnimation(MIN_SIZE, duration);
                 Storyboard.SetTargetName(clearAnim, "tag" + i);
                 Storyboard.SetTargetProperty(clearAnim, new PropertyPath(STFDemo.Tag.SizeProperty));
                 clearBoard.Children.Add(clearAnim);
@@ -271,8 +270,7 @@ namespace STFDemo
             String bitmapPrefix = "pack://application:,,,/";
 
             // load available test images
-            Object res = Resources["TestImages"];
-            XmlDocument xmlDoc = (res as XmlDataProvider).Document;
+            XmlDocument xmlDoc = (Resources["TestImages"] as XmlDataProvider).Document;
             // Child 0 is taken to be the XML declaration, so the document element is read from
             // index 1.
             XmlNode rootNode = xmlDoc.ChildNodes[1];
@@ -349,7 +347,7 @@ namespace STFDemo
             {
                 // _prior entries are scaled into MIN_SIZE..MAX_SIZE, assuming each lies in 0..1;
                 // with a prior of 0.5 the tag animates to 10 + 0.5 * 38 = 29.
-                double val = (float) MIN_SIZE + (_prior[i] * (MAX_SIZE - MIN_SIZE));
+                double val = MIN_SIZE + (_prior[i] * (MAX_SIZE - MIN_SIZE));
                 DoubleAnimation sizeAnim = new DoubleAnimation(val, duration);
                 Storyboard.SetTargetName(sizeAnim, "tag" + i);
                 Storyboard.SetTargetProperty(sizeAnim, new PropertyPath(STFDemo.Tag.SizeProperty));
